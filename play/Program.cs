@@ -32,7 +32,7 @@ public static class Program {
 
 	// Runs one typed command; false for an unknown one.
 	public static bool Command(string line) {
-		string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries).Append("").ToArray();
+		string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries).Concat(Enumerable.Repeat("", 4)).ToArray();
 		float[] n = words.Skip(1).Select(w => float.TryParse(w, NumberStyles.Float, CultureInfo.InvariantCulture, out float f) ? f : 0f).ToArray();
 		switch(words[0]) {
 			case "wait": Frames(n[0]); break;
