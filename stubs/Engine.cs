@@ -277,7 +277,7 @@ namespace UnityEngine {
 			for (int i = 0; i < boxes.Length; i++) {
 				for (int j = i + 1; j < boxes.Length; j++) {
 					BoxCollider a = boxes[i], b = boxes[j];
-					if (!(a.GetComponent<Rigidbody>() || b.GetComponent<Rigidbody>()) || !Enumerable.Range(0, 3).All(k => Math.Abs(a.transform.position[k] - b.transform.position[k]) < a.Half(k) + b.Half(k))) continue;
+					if (!(a.GetComponent<Rigidbody>() || b.GetComponent<Rigidbody>()) || !Overlap(a, b)) continue;
 					touching.Add((a, b));
 					if (_touching.Contains((a, b))) continue;
 					foreach (Component c in a.gameObject._components.ToArray()) Send(c, "OnTriggerEnter", b);
@@ -286,6 +286,8 @@ namespace UnityEngine {
 			}
 			_touching = touching;
 		}
+
+		static bool Overlap(BoxCollider a, BoxCollider b) => Enumerable.Range(0, 3).All(k => Math.Abs(a.transform.position[k] - b.transform.position[k]) < a.Half(k) + b.Half(k));
 	}
 }
 
