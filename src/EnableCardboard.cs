@@ -35,7 +35,8 @@ public class EnableCardboard : MonoBehaviour {
 		}
 
 		// The fractional index is truncated, so each sprite shows until the next whole step; the
-		// clamps keep it inside the array.
+		// clamps keep it inside the array, even after a long frame.
+		_spriteIndex = Mathf.Clamp(_spriteIndex, 0, CardboardSprites.Length - 1);
 		CardboardButtonImage.sprite = CardboardSprites[(int)_spriteIndex];
 	}
 

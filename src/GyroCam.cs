@@ -52,7 +52,7 @@ public class GyroCam : MonoBehaviour {
     public void HardSetRotation(Quaternion rot) {
         // The hard-set rotation stays in the same frame as the gyro, with _initRotation applied
         // once on top.
-        _hardSetQuat = _initRotation * rot;
+        _hardSetQuat = rot;
         FollowGyro = false;
     }
 

@@ -67,9 +67,10 @@ public class JobTests {
 		Assert.InRange(View().x, 5f, 25f);
 		Play("wait 0.6");
 		Assert.Equal(0f, View().x, 0.1f);
+		// A fixed rotation is in the gyro's frame: 90 degrees from its 180.
 		GyroCam.Instance.HardSetRotation(Quaternion.Euler(0, 90, 0));
 		Play("wait 3");
-		Assert.Equal(90f, View().y, 0.1f);
+		Assert.Equal(270f, View().y, 0.1f);
 		GyroCam.Instance.FollowGyro = true;
 		Play("wait 3");
 		Assert.Equal(180f, View().y, 0.1f);
@@ -92,6 +93,13 @@ public class JobTests {
 		Assert.All(parts, p => Assert.False(p.enabled));
 		Assert.Equal("cardboard1", sprite());
 		Play("wait 1");
+		Assert.Equal("cardboard0", sprite());
+		// A long frame steps past either end, and the sprite stops there.
+		Play("cardboard", "wait 0.1");
+		Engine.Frame(0.2f);
+		Assert.Equal("cardboard3", sprite());
+		Play("cardboard", "wait 0.1");
+		Engine.Frame(0.2f);
 		Assert.Equal("cardboard0", sprite());
 	}
 
