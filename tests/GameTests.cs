@@ -7,11 +7,11 @@ using Xunit;
 // The engine stand-in is one static world: the tests take turns.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public class JobTests {
+public class GameTests {
 
 	readonly StringWriter _log = new StringWriter();
 
-	public JobTests() {
+	public GameTests() {
 		Console.SetOut(_log);
 		SystemInfo.supportsGyroscope = false;
 		Input.mousePosition = Vector3.zero;
